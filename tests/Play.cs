@@ -67,11 +67,18 @@ static class Play
         return Find(name).GetComponentInChildren<Text>().text;
     }
 
-    // the tip ShowTips shows now, or null
+    // the newest tip ShowTips shows now, or null
     public static string Tip()
     {
-        GameObject tip = Find("Tips(Clone)");
-        return tip ? tip.GetComponentInChildren<Text>().text : null;
+        Transform canvas = Find("Canvas").transform;
+        for (int i = canvas.childCount - 1; i >= 0; i--)
+        {
+            if (canvas.GetChild(i).name == "Tips(Clone)")
+            {
+                return canvas.GetChild(i).GetComponentInChildren<Text>().text;
+            }
+        }
+        return null;
     }
 
     public static string Scene
