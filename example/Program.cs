@@ -56,7 +56,7 @@ public static class Host
         }
         catch (Exception e)
         {
-            Debug.LogError(e);
+            Debug.LogError(e.GetType().Name + ": " + e.Message);
         }
     }
 
@@ -86,12 +86,13 @@ public static class Host
                 }
                 break;
             case "click":
-                Button button = Named(words[1])?.GetComponent<Button>();
-                if (button == null)
+                GameObject target = Named(words[1]);
+                Button button = target ? target.GetComponent<Button>() : null;
+                if (target && button == null)
                 {
-                    Console.WriteLine("No button named " + words[1]);
+                    Console.WriteLine(words[1] + " is not a button");
                 }
-                else if (button.interactable)
+                else if (button != null && button.interactable)
                 {
                     button.onClick.Invoke();
                 }

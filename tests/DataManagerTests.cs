@@ -16,6 +16,7 @@ public class DataManagerTests
         DataManager.Instance.curSignDay = signDay;
         DataManager.Instance.curSigned = signed;
         DataManager.Instance.curdioTime = spins;
+        DataManager.Instance.curCoin = 70;
         Play.Run("wait 0.1");
     }
 
@@ -27,6 +28,7 @@ public class DataManagerTests
         Assert.Equal(4, DataManager.Instance.curSignDay);
         Assert.False(DataManager.Instance.curSigned);
         Assert.Equal(2, DataManager.Instance.curdioTime);
+        Assert.Equal(70, DataManager.Instance.curCoin);
     }
 
     [Fact]

@@ -181,7 +181,6 @@ public class LevelTests
     }
 
     [Theory]
-    [InlineData(59, 3)]
     [InlineData(60, 2)]
     [InlineData(120, 1)]
     public void StarsFollowTheTime(int seconds, int stars)

@@ -20,6 +20,19 @@ public class MenuTests
     }
 
     [Fact]
+    public void ProgressIsKeptInThePrefsFileBetweenRuns()
+    {
+        string file = System.IO.Path.GetTempFileName();
+        Host.Start(null, file);
+        Play.Run("wait 1.1", "click Claimed");
+        Host.Start(null, file);
+        Play.Run("wait 1.1");
+        System.IO.File.Delete(file);
+        Assert.Equal(100, DataManager.Instance.curCoin);
+        Assert.False(Play.Find("SignShop"));
+    }
+
+    [Fact]
     public void SignInGivesTheDaysCoinsOnceADay()
     {
         Play.Menu();
@@ -46,16 +59,6 @@ public class MenuTests
         Assert.Equal(400, DataManager.Instance.curCoin);
         Assert.True(Play.Find("Day3").transform.Find("Mask").gameObject.activeSelf);
         Assert.True(DataManager.Instance.curSigned);
-    }
-
-    [Fact]
-    public void SignShopDoesNotOpenOnceClaimed()
-    {
-        Play.Menu();
-        Play.Run("click Claimed", "click HideSignShop");
-        UnityEngine.SceneManagement.SceneManager.LoadScene("Main");
-        Play.Run("wait 0.05");
-        Assert.False(Play.Find("SignShop"));
     }
 
     // a spin: the wheel turns 4 s, then the slot it stops on gives what the tip says
