@@ -192,16 +192,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public override bool Equals(object other)
-        {
-            return other is Vector3 v && this == v;
-        }
-
-        public override int GetHashCode()
-        {
-            return HashCode.Combine(x, y, z);
-        }
-
         public override string ToString()
         {
             return string.Format("({0:0.##}, {1:0.##}, {2:0.##})", x, y, z);

@@ -42,16 +42,6 @@ namespace UnityEngine
             return !(a == b);
         }
 
-        public override bool Equals(object other)
-        {
-            return other is Object obj && this == obj;
-        }
-
-        public override int GetHashCode()
-        {
-            return base.GetHashCode();
-        }
-
         public static GameObject Instantiate(GameObject original, Transform parent)
         {
             GameObject copy = original.Copy(original.name + "(Clone)", parent);
@@ -282,7 +272,6 @@ namespace UnityEngine
         public override string name
         {
             get { return gameObject.name; }
-            set { gameObject.name = value; }
         }
 
         public T GetComponent<T>()
