@@ -1,5 +1,6 @@
 using System.Linq;
 using UnityEngine;
+using UnityEngine.EventSystems;
 
 // Scenes "_1".."_20": the level UI and one map, named Map_N by N, with both players, keys, door, hazards and props.
 public static class LevelScene
@@ -25,6 +26,8 @@ public static class LevelScene
         gameUI.rightHeld = Build.Img("rightHeld", ui).gameObject.AddComponent<ButtonHeld>();
         gameUI.leftHeld = Build.Img("leftHeld", ui).gameObject.AddComponent<ButtonHeld>();
         gameUI.jumpHeld = Build.Img("jumpHeld", ui).gameObject.AddComponent<ButtonHeld>();
+        gameUI.rightHeld.gameObject.AddComponent<EventTrigger>().pointerUp = gameUI.RestCurPlayerToIdle;
+        gameUI.leftHeld.gameObject.AddComponent<EventTrigger>().pointerUp = gameUI.RestCurPlayerToIdle;
         Build.Btn("Pausem", ui, gameUI.Pausem);
         Build.Btn("Swap", ui, gameUI.Swap);
         gameUI.SkipButton = Build.Btn("SkipButton", ui, gameUI.NextByAd).gameObject;

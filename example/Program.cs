@@ -62,6 +62,10 @@ public static class Host
 
     static void Command(string[] words)
     {
+        if (words[0] != "wait" && words[0] != "show")
+        {
+            Engine.RunStarts();
+        }
         switch (words[0])
         {
             case "wait":
@@ -101,7 +105,15 @@ public static class Host
                 Named(words[1])?.GetComponent<IPointerDownHandler>()?.OnPointerDown(new PointerEventData());
                 break;
             case "up":
-                Named(words[1])?.GetComponent<IPointerUpHandler>()?.OnPointerUp(new PointerEventData());
+                GameObject released = Named(words[1]);
+                if (released)
+                {
+                    // every pointer-up handler on it, as Unity's event system sends it
+                    foreach (IPointerUpHandler handler in released.components.OfType<IPointerUpHandler>().ToList())
+                    {
+                        handler.OnPointerUp(new PointerEventData());
+                    }
+                }
                 break;
             case "touch":
             case "part":

@@ -78,7 +78,22 @@ namespace UnityEngine
     public class Rigidbody2D : Component
     {
         public Vector2 velocity;
-        public bool simulated = true;
+        bool isSimulated = true;
+
+        // turned off, the body leaves the physics world: the contacts of the colliders on it or under it end
+        public bool simulated
+        {
+            get { return isSimulated; }
+            set
+            {
+                bool leaving = isSimulated && !value;
+                isSimulated = value;
+                if (leaving)
+                {
+                    Engine.Leave(gameObject);
+                }
+            }
+        }
     }
 
     public class Collider2D : Component

@@ -110,6 +110,28 @@ namespace UnityEngine
             }
         }
 
+        // ends, with their Exit messages, the contacts of this object and of those under it
+        internal static void Leave(GameObject body)
+        {
+            foreach (Contact contact in contacts.Where(c => Under(c.a, body) || Under(c.b, body)).ToList())
+            {
+                contacts.Remove(contact);
+                Notify(contact, "Exit");
+            }
+        }
+
+        static bool Under(GameObject go, GameObject root)
+        {
+            for (Transform t = go ? go.transform : null; t != null; t = t.parent)
+            {
+                if (t.gameObject == root)
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
+
         // everything back to nothing, for the next test
         public static void Reset()
         {
@@ -245,7 +267,8 @@ namespace UnityEngine
                 .Where(b => b.awoken).ToList();
         }
 
-        static void RunStarts()
+        // Start for the scripts enabled since the last frame; the host calls it before each input
+        public static void RunStarts()
         {
             List<MonoBehaviour> pending;
             while ((pending = Behaviours().Where(b => !b.started).ToList()).Count > 0)

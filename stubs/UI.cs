@@ -102,4 +102,15 @@ namespace UnityEngine.EventSystems
     {
         void OnPointerUp(PointerEventData eventData);
     }
+
+    // the inspector's event trigger: here only its pointer-up entry, which the level scene wires
+    public class EventTrigger : MonoBehaviour, IPointerUpHandler
+    {
+        public Action pointerUp;
+
+        public void OnPointerUp(PointerEventData eventData)
+        {
+            pointerUp?.Invoke();
+        }
+    }
 }

@@ -24,7 +24,7 @@ public class LevelTests
     static void Finish()
     {
         Play.Run("press RightArrow", "wait 0.05", "release RightArrow", "touch Blue Key1", "touch Red Key2",
-            "touch Blue Door", "part Blue Door", "touch Red Door", "part Red Door", "wait 1.05");
+            "touch Blue Door", "touch Red Door", "wait 1.05");
     }
 
     [Fact]
@@ -101,9 +101,12 @@ public class LevelTests
     public void HeldButtonsMoveAndJump()
     {
         Play.Level(1);
-        Play.Run("down rightHeld", "wait 0.05", "up rightHeld");
+        Play.Run("down rightHeld", "wait 0.05");
         Assert.Equal(3, Body("PlayerBlue").velocity.x);
         Assert.Equal(1, Play.Find("Blue").GetComponent<Player>().faceRight);
+        Play.Run("up rightHeld", "wait 0.05");
+        Assert.Equal(0, Body("PlayerBlue").velocity.x);
+        Assert.True(InState("PlayerBlue", "BlueIDLE"));
         Play.Run("touch BlueFeet Ground", "down jumpHeld", "wait 0.02", "up jumpHeld");
         Assert.Equal(8, Body("PlayerBlue").velocity.y);
     }
@@ -130,7 +133,7 @@ public class LevelTests
     public void SwapIsRefusedWhileAPlayerIsInTheDoor()
     {
         Play.Level(1);
-        Play.Run("touch Blue Key1", "touch Red Key2", "touch Blue Door", "part Blue Door");
+        Play.Run("touch Blue Key1", "touch Red Key2", "touch Blue Door");
         Assert.Equal(PlayerType.RED, UI.curPlayer.playerType);
         Play.Run("click Swap");
         Assert.Equal(PlayerType.RED, UI.curPlayer.playerType);
@@ -157,12 +160,13 @@ public class LevelTests
     public void BothInTheDoorBringTheRewardAndClaimShowsTheStars()
     {
         Play.Level(1);
-        Play.Run("touch Blue Key1", "touch Red Key2", "touch Blue Door", "part Blue Door", "touch Red Door", "part Red Door");
+        string output = Play.Output("touch Blue Key1", "touch Red Key2", "touch Blue Door", "touch Red Door", "wait 0.9");
+        Assert.Equal(2, output.Split("Sound: VIC").Length - 1);
         Assert.True(InState("PlayerBlue", "BlueVic"));
         Assert.Equal("Door", Play.Find("Red").transform.parent.name);
-        Play.Run("wait 0.9");
         Assert.False(Play.Find("Reward"));
-        Play.Run("wait 0.2", "click Claim");
+        Play.Run("wait 0.2", "click Claim", "wait 0.1");
+        Assert.False(Play.Find("Reward"));
         Assert.Equal(25, DataManager.Instance.curCoin);
         Assert.True(Play.Find("Vic"));
         Assert.Equal("star3", Play.Find("curStar").GetComponent<Image>().overrideSprite.name);

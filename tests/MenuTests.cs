@@ -133,7 +133,7 @@ public class MenuTests
     public void ALevelWithEnoughLifeUses6AndLoads()
     {
         Play.Menu();
-        Play.Run("click HideSignShop", "click ShowPopLevelSlect", "wait 0.05", "click rightBtn", "click Level2", "wait 0.05");
+        Play.Run("click HideSignShop", "click ShowPopLevelSlect", "click rightBtn", "click Level2", "wait 0.05");
         Assert.Equal("_12", Play.Scene);
         Assert.Equal(54, DataManager.Instance.curLife);
     }
