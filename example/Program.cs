@@ -102,7 +102,15 @@ public static class Host
                 }
                 break;
             case "down":
-                Named(words[1])?.GetComponent<IPointerDownHandler>()?.OnPointerDown(new PointerEventData());
+                GameObject pressed = Named(words[1]);
+                if (pressed)
+                {
+                    // every pointer-down handler on it, as for up
+                    foreach (IPointerDownHandler handler in pressed.components.OfType<IPointerDownHandler>().ToList())
+                    {
+                        handler.OnPointerDown(new PointerEventData());
+                    }
+                }
                 break;
             case "up":
                 GameObject released = Named(words[1]);

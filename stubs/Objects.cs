@@ -125,6 +125,11 @@ namespace UnityEngine
         public T AddComponent<T>() where T : Component
         {
             T component = (T)Activator.CreateInstance(typeof(T), true);
+            // as Unity's serializer, a public string field starts empty, not null
+            foreach (FieldInfo field in typeof(T).GetFields(BindingFlags.Instance | BindingFlags.Public).Where(f => f.FieldType == typeof(string)))
+            {
+                field.SetValue(component, "");
+            }
             component.gameObject = this;
             components.Add(component);
             if (activeInHierarchy)

@@ -280,7 +280,7 @@ public class LevelTests
         Play.Run("click UnPausem");
         Assert.Equal(1, Time.timeScale);
         Assert.False(Play.Find("Pause"));
-        Play.Run("click Pausem", "click Home", "wait 0.05");
+        Assert.DoesNotContain("Error", Play.Output("click Pausem", "click Home", "wait 0.05"));
         Assert.Equal("Main", Play.Scene);
         Assert.Equal(1, Time.timeScale);
     }

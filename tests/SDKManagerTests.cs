@@ -10,6 +10,7 @@ public class SDKManagerTests
 
     [Theory]
     [InlineData("oppo", "UShowMultipleNativeInterstitialAd(1001)", "UShowMultipleNativeInterstitialAd(2)")]
+    [InlineData("oppo_cn", "UShowMultipleNativeInterstitialAd(1001)", "UShowMultipleNativeInterstitialAd(2)")]
     [InlineData("2345", "UShowFullScreenVideo(1001)", "UShowInterstitialAd(2)")]
     public void ImageRequestsAreRoutedByChannel(string channel, string image1001, string image2)
     {
@@ -73,10 +74,12 @@ public class SDKManagerTests
         Assert.DoesNotContain("showToast", Play.Output("send SDKManager onShowMsg 101_1"));
     }
 
-    [Fact]
-    public void BannerShowsInALevelRefreshesAndClosesWhenItEnds()
+    [Theory]
+    [InlineData("oppo")]
+    [InlineData("oppo_cn")]
+    public void BannerShowsInALevelRefreshesAndClosesWhenItEnds(string channel)
     {
-        Play.Menu("oppo");
+        Play.Menu(channel);
         PlayerPrefs.SetInt("TurtorialStart", 1);
         Assert.Contains("Android: UShowNativeBanner()", Play.Output("click ShowPopLevelSlect", "wait 0.05", "click Level1", "wait 0.05"));
         Assert.Contains("Android: UShowNativeBanner()", Play.Output("wait 30"));

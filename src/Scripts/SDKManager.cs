@@ -35,7 +35,7 @@ public class SDKManager : MonoBehaviour
         {
             if (!instance)
             {
-                instance = new SDKManager();
+                instance = new GameObject("SDKManager").AddComponent<SDKManager>();
             }
             return instance;
         }
@@ -368,13 +368,13 @@ public class SDKManager : MonoBehaviour
         switch (Sort)
         {
             case ADSort.BANNER:
-                if (Chanel.Equals("oppo"))
+                if (Chanel.Contains("oppo"))
                     ShowAd(ADType.BANNER_NATIVE);
                 else
                     ShowAd(ADType.BANNER);
                 break;
             case ADSort.IMAGE:
-                if (Chanel.Equals("oppo"))
+                if (Chanel.Contains("oppo"))
                     ShowAd(ADType.NATIVE_MUL, ID, AD_ID);
                 else
                     ShowAd(ADType.NORMAL_1, ID, AD_ID);
@@ -433,7 +433,7 @@ public class SDKManager : MonoBehaviour
         else
         {
             m_time = 0;
-            if (Chanel != "oppo")
+            if (!Chanel.Contains("oppo"))
                 UCloseBanner();
             else
                 UCloseNativeBanner();

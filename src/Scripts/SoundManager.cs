@@ -21,7 +21,7 @@ public class SoundManager : MonoBehaviour
         {
             if (!instance)
             {
-                instance = new SoundManager();
+                instance = new GameObject("SoundManager").AddComponent<SoundManager>();
             }
             return instance;
         }

@@ -24,7 +24,7 @@ public class DataManager : MonoBehaviour
         {
             if(!instance)
             {
-                instance = new DataManager();
+                instance = new GameObject("DataManager").AddComponent<DataManager>();
             }
             return instance;
         }
