@@ -106,7 +106,7 @@ public class GameUI : MonoBehaviour
         return false;
     }
     /// <summary>
-    /// 通过广告增加体力值           0k
+    /// 通过广告增加体力值
     /// </summary>
     public void AddLifeByad()
     {
@@ -138,7 +138,7 @@ public class GameUI : MonoBehaviour
     }
 
     /// <summary>
-    /// 关闭exit      0k
+    /// 关闭exit
     /// </summary>
     public void CloseAdd()
     {
@@ -148,7 +148,7 @@ public class GameUI : MonoBehaviour
     }
 
     /// <summary>
-    /// 开始暂停Pause      0k
+    /// 开始暂停Pause
     /// </summary>
     public void Pausem()
     {
@@ -157,7 +157,7 @@ public class GameUI : MonoBehaviour
         Pause.SetActive(true);
     }
     /// <summary>
-    /// 退出暂停       0k
+    /// 退出暂停
     /// </summary>
     public void UnPausem()
     {
@@ -169,7 +169,7 @@ public class GameUI : MonoBehaviour
 
 
     /// <summary>
-    /// 回主菜单          0k
+    /// 回主菜单
     /// </summary>
     public void Home()
     {
@@ -181,7 +181,7 @@ public class GameUI : MonoBehaviour
 
     }
     /// <summary>
-    /// 重玩关卡使用金币           0k
+    /// 重玩关卡使用金币
     /// </summary>
     public void Replay()
     {
@@ -208,7 +208,7 @@ public class GameUI : MonoBehaviour
 
 
     /// <summary>
-    /// 进入下一关需要观看视频          0k
+    /// 进入下一关需要观看视频
     /// </summary>
     public void NextByAd()
     {
@@ -217,7 +217,7 @@ public class GameUI : MonoBehaviour
 
 
     /// <summary>
-    /// 正常进入下一关，需要看事件,如果有体力直接入，如果没体力让他买体力     0k
+    /// 正常进入下一关，需要看事件,如果有体力直接入，如果没体力让他买体力
     /// </summary>
     public void NextWithAd()
     {

@@ -22,26 +22,26 @@ public class MainScence : MonoBehaviour
         SoundManager.Instance.UpdateStatus(audioMute.GetComponent<Image>());
         audioMute.onClick.AddListener(()=> {
             SoundManager.Instance.ChangeStatus(audioMute.GetComponent<Image>());
-            SDKManager.Instance.AdShowRequest_Unity(ADSort.IMAGE, 1002, ""); ;//standby
+            SDKManager.Instance.AdShowRequest_Unity(ADSort.IMAGE, 1002, "");//standby
         });
     }
 
     /// <summary>
-    /// 显眼display，0K
+    /// 显眼display
     /// </summary>
     public void Show(GameObject obj)
     {
         obj.SetActive(true);
     }
     /// <summary>
-    /// 隐藏hide，0K
+    /// 隐藏hide
     /// </summary>
     public void Hide(GameObject obj)
     {
         obj.SetActive(false);
     }
     /// <summary>
-    /// 通过广告增加体力值    0k
+    /// 通过广告增加体力值
     /// </summary>
     public void AddLifeByad()
     {
@@ -53,7 +53,7 @@ public class MainScence : MonoBehaviour
         FindObjectOfType<ShowTips>().ShowMessage("获得60体力");
     }
     /// <summary>
-    /// 通过广告增加金币     0k
+    /// 通过广告增加金币
     /// </summary>
     public void AddCoinByad()
     {
